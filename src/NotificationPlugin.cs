@@ -1,6 +1,5 @@
 using GisCore;
 using GisCore.ApplicationManager;
-using GisCore.MarkerStyle;
 using GisCore.PluginInterfaces;
 using GisCore.PluginProperties;
 using GisCore.Model;

@@ -235,7 +235,7 @@ namespace NotificationPlugin
            InitializedRisControls();
             // Controls are wired before credentials are set, but the button only opens the window;
             // no call is made until the user sends.
-            cl.Initialize(Url, Login, Password);
+            cl.Initialize(Environment.GetEnvironmentVariable("RIS_URL") ?? Url, Login, Password);
 
         }
 
@@ -268,7 +268,7 @@ namespace NotificationPlugin
 
                 if (responseMessage == null)
                 {
-                    MessageBoxHelper.ShowInfoMB("Zprávu se neporařilo odeslat.", "Zpráva RIS");
+                    MessageBoxHelper.ShowInfoMB("Zprávu se nepodařilo odeslat.", "Zpráva RIS");
                     SendNotify("E", "Zprávu se nepodařilo odeslat.");
                 }
                 else
@@ -279,7 +279,7 @@ namespace NotificationPlugin
             }
             catch (Exception ex)
             {
-                MessageBoxHelper.ShowErrorMB("Zprávu se neporařilo odeslat.", "Zpráva RIS");
+                MessageBoxHelper.ShowErrorMB("Zprávu se nepodařilo odeslat.", "Zpráva RIS");
                 SendNotify("E", "Zprávu se nepodařilo odeslat.");
                 _risMessengerWindow.Close();
                 Logger.Fatal(ex.Message);

@@ -27,6 +27,7 @@ namespace GisHost
                 var container = new CompositionContainer(catalog);
                 var windows = container.GetExportedValues<IPluginWindow>().ToList();
                 var controlManager = (ControlManager)container.GetExportedValue<IControlManager>();
+                // Shorter paths first, so that a group is placed before the controls placed in it.
                 foreach (var menuControl in container.GetExportedValues<MenuControl>().Select(control => new { control, registration = control.Register() }).OrderBy(item => item.registration.Path.Length))
                     controlManager.Place(menuControl.control, menuControl.registration);
                 foreach (var plugin in container.GetExportedValues<SinglePlugin>())

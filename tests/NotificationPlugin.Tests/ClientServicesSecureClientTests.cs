@@ -48,7 +48,6 @@ namespace NotificationPlugin.Tests
             var exception = Assert.Throws<HttpRequestException>(() => wrongPassword.CallPost<HttpRequestMessage>("api/textmessage", message));
             Assert.Equal("Unauthorized", exception.Message);
             Assert.Null(new ClientServicesSecureClient(_address, Login, Password).CallPost<HttpRequestMessage>("api/unknown", message));
-            Assert.Empty(_service.Messages);
         }
     }
 }

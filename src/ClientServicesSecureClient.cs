@@ -69,25 +69,32 @@ namespace NotificationPlugin
         }
 
         /// <summary>
-        /// Posts the parameter as JSON and reads the response body as JSON into T.
+        /// Posts the parameter as JSON and reads the response body as JSON into T; for T
+        /// HttpResponseMessage, a success gives the (disposed) response itself, whatever its body.
         /// </summary>
         public T CallPost<T>(string url, object parameter)
         {
-            var client = new HttpClient();
-            client.DefaultRequestHeaders.Authorization = _authenticationHeaderValue;
-            client.BaseAddress = _baseAddress;
-            client.DefaultRequestHeaders.Accept.Clear();
-            client.DefaultRequestHeaders.Accept.Add(_mediaTypeWithQualityHeaderValue);
-            HttpResponseMessage response = client.PostAsJsonAsync(url, parameter).Result;
-            if (response.IsSuccessStatusCode)
+            using (var client = new HttpClient())
             {
-                return response.Content.ReadAsAsync<T>().Result;
+                client.DefaultRequestHeaders.Authorization = _authenticationHeaderValue;
+                client.BaseAddress = _baseAddress;
+                client.DefaultRequestHeaders.Accept.Clear();
+                client.DefaultRequestHeaders.Accept.Add(_mediaTypeWithQualityHeaderValue);
+                using (HttpResponseMessage response = client.PostAsJsonAsync(url, parameter).Result)
+                {
+                    if (response.IsSuccessStatusCode)
+                    {
+                        if (typeof(T) == typeof(HttpResponseMessage))
+                            return (T)(object)response;
+                        return response.Content.ReadAsAsync<T>().Result;
+                    }
+                    if (response.StatusCode == HttpStatusCode.Unauthorized)
+                    {
+                        throw new HttpRequestException("Unauthorized");
+                    }
+                    return default(T);
+                }
             }
-            if (response.StatusCode == HttpStatusCode.Unauthorized)
-            {
-                throw new HttpRequestException("Unauthorized");
-            }
-            return default(T);
         }
 
         public T CallPut<T>(string url, object parameter)

@@ -87,7 +87,8 @@ namespace NotificationPlugin
 
         protected override void Dispose(bool disposing)
         {
-
+            if (_bgWorker != null)
+                _bgWorker.CancelAsync();
         }
 
         public override void OnImportsSatisfied()
@@ -102,8 +103,7 @@ namespace NotificationPlugin
             _bgWorker = new BackgroundWorker();
             _bgWorker.WorkerSupportsCancellation = true;
             _bgWorker.DoWork += WorkerDoWork;
-            // The worker drains _queue for the lifetime of the plugin; nothing sets cancellation,
-            // so the loop keeps running.
+            // The worker drains _queue for the lifetime of the plugin; Dispose cancels it.
             _bgWorker.RunWorkerAsync();
 
             OnImportsSatisfiedRisMessages();
@@ -162,8 +162,8 @@ namespace NotificationPlugin
                     }
                     catch (Exception ex)
                     {
-                        Logger.Error(
-                            string.Format("Event processing failed: {0}", pluginEvent.Name), ex);
+                        Logger.Error(ex,
+                            string.Format("Event processing failed: {0}", pluginEvent.Name));
                     }
                 }
             }
@@ -263,7 +263,7 @@ namespace NotificationPlugin
             {
                 // Runs on the UI thread through the command and blocks it for the request. A null
                 // result means a non-success status other than 401.
-                var responseMessage = cl.CallPost<HttpRequestMessage>("api/textmessage", new TextMessageDTO() { RegisterNumber = _properties.RegisterNumber, Text = TextMessage });
+                var responseMessage = cl.CallPost<HttpResponseMessage>("api/textmessage", new TextMessageDTO() { RegisterNumber = _properties.RegisterNumber, Text = TextMessage });
 
 
                 if (responseMessage == null)
@@ -282,7 +282,7 @@ namespace NotificationPlugin
                 MessageBoxHelper.ShowErrorMB("Zprávu se nepodařilo odeslat.", "Zpráva RIS");
                 SendNotify("E", "Zprávu se nepodařilo odeslat.");
                 _risMessengerWindow.Close();
-                Logger.Fatal(ex.Message);
+                Logger.Fatal(ex, ex.Message);
                 return;
             }
 

@@ -64,11 +64,7 @@ namespace RisService
                     message["IDTextMessage"] = Messages.Count + 1;
                     Messages.Add(message);
                 }
-                var json = message.ToJsonString(new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping });
-                Console.WriteLine(json);
-                var body = Encoding.UTF8.GetBytes(json);
-                response.ContentType = "application/json";
-                response.OutputStream.Write(body, 0, body.Length);
+                Console.WriteLine(message.ToJsonString(new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
             }
             response.Close();
         }

@@ -31,7 +31,7 @@ namespace NotificationPlugin.Tests
             var client = new ClientServicesSecureClient();
             client.Initialize(_address, Login, Password);
 
-            var response = client.CallPost<HttpRequestMessage>("api/textmessage", new TextMessageDTO { RegisterNumber = "42", Text = "Ahoj" });
+            var response = client.CallPost<HttpResponseMessage>("api/textmessage", new TextMessageDTO { RegisterNumber = "42", Text = "Ahoj" });
 
             Assert.NotNull(response);
             var message = Assert.Single(_service.Messages);
@@ -45,9 +45,9 @@ namespace NotificationPlugin.Tests
             var message = new TextMessageDTO { RegisterNumber = "0", Text = "Ahoj" };
 
             var wrongPassword = new ClientServicesSecureClient(_address, Login, "spatne");
-            var exception = Assert.Throws<HttpRequestException>(() => wrongPassword.CallPost<HttpRequestMessage>("api/textmessage", message));
+            var exception = Assert.Throws<HttpRequestException>(() => wrongPassword.CallPost<HttpResponseMessage>("api/textmessage", message));
             Assert.Equal("Unauthorized", exception.Message);
-            Assert.Null(new ClientServicesSecureClient(_address, Login, Password).CallPost<HttpRequestMessage>("api/unknown", message));
+            Assert.Null(new ClientServicesSecureClient(_address, Login, Password).CallPost<HttpResponseMessage>("api/unknown", message));
         }
     }
 }

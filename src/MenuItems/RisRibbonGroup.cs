@@ -17,13 +17,12 @@ namespace NotificationPlugin.MenuItems
         {
             // Name is the class name, which the button's path "HomeRibbonTab/RisRibbonGroup"
             // relies on; renaming the class breaks that path.
-            RadRibbonGroup _radRibbonGroup = new RadRibbonGroup
+            return new RadRibbonGroup
             {
                 Name = this.GetType().Name,
                 Header = "Středisko RIS",
                 Icon = null
             };
-            return _radRibbonGroup;
         }
     }
 }

@@ -19,8 +19,7 @@ namespace NotificationPlugin.MenuItems
         {
             // Pack URI into this assembly; the image must stay a Resource at Images/send_32.png or
             // it fails to load.
-            var button = new RadRibbonButton { Text = "Poslat zprávu", Size = ButtonSize.Large, LargeImage = new System.Windows.Media.Imaging.BitmapImage(new Uri(@"/NotificationPlugin;component/Images/send_32.png", UriKind.Relative)) };
-            return button;
+            return new RadRibbonButton { Text = "Poslat zprávu", Size = ButtonSize.Large, LargeImage = new System.Windows.Media.Imaging.BitmapImage(new Uri(@"/NotificationPlugin;component/Images/send_32.png", UriKind.Relative)) };
         }
 
     }

@@ -50,7 +50,7 @@ namespace NotificationPlugin
         [Import]
         private RisMessengerWindow _risMessengerWindow;
         [Import(typeof(IClientServicesClient))]
-        private ClientServicesSecureClient cl;
+        private ClientServicesSecureClient _client;
 
 
         private RadRibbonButton _sendRisRibbonButton;
@@ -235,7 +235,7 @@ namespace NotificationPlugin
            InitializedRisControls();
             // Controls are wired before credentials are set, but the button only opens the window;
             // no call is made until the user sends.
-            cl.Initialize(Environment.GetEnvironmentVariable("RIS_URL") ?? Url, Login, Password);
+            _client.Initialize(Environment.GetEnvironmentVariable("RIS_URL") ?? Url, Login, Password);
 
         }
 
@@ -263,7 +263,7 @@ namespace NotificationPlugin
             {
                 // Runs on the UI thread through the command and blocks it for the request. A null
                 // result means a non-success status other than 401.
-                var responseMessage = cl.CallPost<HttpResponseMessage>("api/textmessage", new TextMessageDTO() { RegisterNumber = _properties.RegisterNumber, Text = TextMessage });
+                var responseMessage = _client.CallPost<HttpResponseMessage>("api/textmessage", new TextMessageDTO() { RegisterNumber = _properties.RegisterNumber, Text = TextMessage });
 
 
                 if (responseMessage == null)
